@@ -384,6 +384,7 @@ public class GameMasterObject : MonoBehaviour
             
             if (tempPlayer != null)
             {
+                playerUse = tempPlayer;
                 players.Add(tempPlayer.transform);
                 tempPlayer.GetComponent<PlayerAbilities>().heroType = curPlayerClass;
                 readyForRespawn = false;

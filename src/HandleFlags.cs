@@ -56,8 +56,8 @@ public class HandleFlags : MonoBehaviour
         GameMasterObject.Instance.respawnTimer = 7f;
         if (hasCaptureObject && flag != null)
         {
-            // isPlayerFlag is true only when a player dies while holding the flag.
-            flag.Respawn(isPlayerFlag: true);
+            // spawnBot is true only when a player dies while holding the flag.
+            flag.Respawn(spawnBot: true);
         }
     }
 
@@ -70,7 +70,7 @@ public class HandleFlags : MonoBehaviour
             flagBody.AddForce(pa.attackSpawnPoint.forward * throwForce
                 , ForceMode.Impulse);
 
-            flag.Respawn(isPlayerFlag:false);
+            flag.Respawn(spawnBot:false);
         }
         else // lazier more old school fix
         {
