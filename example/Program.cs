@@ -9,7 +9,7 @@ public static class Program
     public static void Main()
     {
         Scenes.Register();
-        Host.Load("Menu");
+        Host.Run("Menu");
         string line;
         while ((line = Console.ReadLine()) != null)
         {

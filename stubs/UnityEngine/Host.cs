@@ -87,6 +87,19 @@ namespace UnityEngine
         }
 
         /// <summary>
+        /// Starts a run of the game: the clock at zero, no input, then the first scene.
+        /// </summary>
+        public static void Run(string firstScene)
+        {
+            Time.time = 0;
+            Time.timeScale = 1;
+            Input.pressed.Clear();
+            Input.axes.Clear();
+            Input.mousePosition = Vector3.zero;
+            Load(firstScene);
+        }
+
+        /// <summary>
         /// Replaces the scene: every field is set first, then all Awakes run.
         /// </summary>
         public static void Load(string name)

@@ -1,0 +1,53 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+// The engine stand-in is one world, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Runs the example's MainScene, with any extra objects built into it, on the stand-in host.
+/// </summary>
+public static class Play
+{
+    public static GameMasterObject Run(Action extra = null)
+    {
+        Host.Scene("Test", () =>
+        {
+            Scenes.MainScene();
+            extra?.Invoke();
+        });
+        Host.Run("Test");
+        return GameMasterObject.Instance;
+    }
+
+    public static GameObject Hero(int hero = 1)
+    {
+        GameMasterObject.Instance.SelectHeroType(hero);
+        Host.Frame();
+        return GameMasterObject.playerUse;
+    }
+
+    public static T[] All<T>() where T : Object => Object.FindObjectsOfType<T>();
+
+    public static GameObject Named(string name) => All<Transform>().First(t => t.name == name).gameObject;
+
+    public static string Output(Action act)
+    {
+        TextWriter console = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            act();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
+    }
+}
