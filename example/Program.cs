@@ -58,7 +58,6 @@ public static class Program
         }
     }
 
-    // A click reaches a button only while it is on screen.
     private static void Click(string button)
     {
         GameMasterObject gm = GameMasterObject.Instance;
@@ -66,7 +65,7 @@ public static class Program
         {
             Object.FindObjectsOfType<SceneMan>()[0].StartScene();
         }
-        else if (button != "start" && gm != null && gm.heroSelectPanel.activeSelf)
+        else if (button != "start" && gm != null)
         {
             gm.SelectHeroType(int.Parse(button));
         }

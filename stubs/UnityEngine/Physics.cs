@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public bool isTrigger;
-        public Vector3 center;
 
         internal virtual Vector3 Size => Vector3.one;
 
@@ -38,8 +37,8 @@ namespace UnityEngine
             }
         }
 
-        internal Vector3 Min => transform.position + center - Extent;
-        internal Vector3 Max => transform.position + center + Extent;
+        internal Vector3 Min => transform.position - Extent;
+        internal Vector3 Max => transform.position + Extent;
     }
 
     public class BoxCollider : Collider
@@ -86,13 +85,12 @@ namespace UnityEngine
         public Vector3 velocity;
         public bool useGravity = true;
         public bool isKinematic;
-        public float mass = 1f;
 
         public void AddForce(Vector3 force, ForceMode mode)
         {
             if (!isKinematic)
             {
-                velocity += force / mass;
+                velocity += force;
             }
         }
 
