@@ -160,7 +160,7 @@ namespace UnityEngine
             frame++;
             Time.deltaTime = FrameLength * Time.timeScale;
             Time.time += Time.deltaTime;
-            foreach (MonoBehaviour m in Behaviours().Where(m => !m.started))
+            foreach (MonoBehaviour m in Behaviours().Where(m => !m.started && Runs(m)))
             {
                 m.started = true;
                 Call(m, "Start");
