@@ -281,12 +281,7 @@ public class JobTests
         FollowPlayer enemy = Play.All<FollowPlayer>()[0];
         Host.Set(enemy, "closeEnough", 1.5f);
         GameObject player = Play.Hero();
-        float farthest = 0;
-        for (int i = 0; i < 200; i++)
-        {
-            Host.Frame();
-            farthest = Math.Max(farthest, enemy.transform.position.x);
-        }
+        float farthest = Play.FarthestX(enemy.transform, 200);
         Assert.InRange(farthest, 18.4f, 20f);
         Assert.True(enemy.transform.position.x < farthest - 1);
 
@@ -412,12 +407,7 @@ public class JobTests
     {
         Play.Run();
         LaserField laser = Play.All<LaserField>()[0];
-        float farthest = -100;
-        for (int i = 0; i < 300; i++)
-        {
-            Host.Frame();
-            farthest = Math.Max(farthest, laser.transform.position.x);
-        }
+        float farthest = Play.FarthestX(laser.transform, 300);
         Assert.InRange(farthest, -8.6f, -8f);
         Assert.True(laser.transform.position.x < farthest - 1);
 

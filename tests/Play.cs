@@ -35,6 +35,18 @@ public static class Play
 
     public static GameObject Named(string name) => All<Transform>().First(t => t.name == name).gameObject;
 
+    // Runs frames and returns the largest x that t reached.
+    public static float FarthestX(Transform t, int frames)
+    {
+        float farthest = float.MinValue;
+        for (int i = 0; i < frames; i++)
+        {
+            Host.Frame();
+            farthest = Math.Max(farthest, t.position.x);
+        }
+        return farthest;
+    }
+
     public static string Output(Action act)
     {
         TextWriter console = Console.Out;

@@ -56,12 +56,7 @@ public class RuleTests
         FollowPlayer enemy = Play.All<FollowPlayer>()[0];
         GameObject player = Play.Hero();
         player.transform.position = new Vector3(21, 1, -10);
-        float farthest = 0;
-        for (int i = 0; i < 100; i++)
-        {
-            Host.Frame();
-            farthest = System.Math.Max(farthest, enemy.transform.position.x);
-        }
+        float farthest = Play.FarthestX(enemy.transform, 100);
         Assert.False(enemy.playerIsVisible);
         Assert.True(farthest < 16.5f);
     }

@@ -72,6 +72,9 @@ namespace UnityEngine
 
         internal static IEnumerable<GameObject> Live() => all.Where(g => !g.gone && !Root(g).prefab).ToList();
 
+        // The components of type T on the scene's active objects.
+        internal static List<T> Components<T>() => Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToList();
+
         private static GameObject Root(GameObject g) => g.transform.parent == null ? g : Root(g.transform.parent.gameObject);
 
         internal static void LoadLater(string name)
@@ -201,7 +204,7 @@ namespace UnityEngine
 
         private static bool Runs(MonoBehaviour m) => !m.gone && m.enabled && m.gameObject.activeInHierarchy;
 
-        private static List<MonoBehaviour> Behaviours() => Live().SelectMany(g => g.components).OfType<MonoBehaviour>().Where(Runs).ToList();
+        private static List<MonoBehaviour> Behaviours() => Components<MonoBehaviour>().Where(Runs).ToList();
 
         /// <summary>
         /// Calls a lifecycle method by name, private ones and ones of base classes included. What it
@@ -261,7 +264,7 @@ namespace UnityEngine
         // Enter, Stay and Exit for each pair of overlapping colliders of which one is a trigger.
         private static void Triggers()
         {
-            List<Collider> colliders = Physics.Colliders().ToList();
+            List<Collider> colliders = Physics.Colliders();
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Count; i++)
             {

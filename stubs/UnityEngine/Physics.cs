@@ -112,10 +112,7 @@ namespace UnityEngine
         public static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
         private const float Friction = 0.6f;
 
-        internal static IEnumerable<Collider> Colliders()
-        {
-            return Host.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Collider>().Where(c => c.enabled).ToList();
-        }
+        internal static List<Collider> Colliders() => Host.Components<Collider>().Where(c => c.enabled).ToList();
 
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) => Raycast(origin, direction, out _, maxDistance);
 
@@ -218,7 +215,7 @@ namespace UnityEngine
         /// </summary>
         internal static void Simulate(float dt)
         {
-            foreach (Rigidbody rb in Host.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Rigidbody>().ToList())
+            foreach (Rigidbody rb in Host.Components<Rigidbody>())
             {
                 if (rb.isKinematic)
                 {
