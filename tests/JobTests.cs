@@ -166,11 +166,8 @@ public class JobTests
     public void Job09_TouchingAFlagCarriesIt()
     {
         Play.Run();
-        GameObject player = Play.Hero();
-        FlagSpawn spawn = Play.All<FlagSpawn>()[0];
-        CaptureObject flag = spawn.capObj;
-        player.transform.position = new Vector3(10, 1, 9);
-        Host.Frame();
+        GameObject player = Play.HeroWithFlag(out CaptureObject flag);
+        FlagSpawn spawn = flag.spawn;
         Assert.Same(player.transform, flag.transform.parent);
         Assert.True(Vector3.Distance(player.GetComponent<PlayerAbilities>().attackSpawnPoint.position, flag.transform.position) < 0.01f);
         Assert.False(flag.GetComponent<Rigidbody>().useGravity);
@@ -183,11 +180,8 @@ public class JobTests
     {
         GameMasterObject gm = Play.Run();
         gm.decoy = null;
-        GameObject player = Play.Hero();
-        FlagSpawn spawn = Play.All<FlagSpawn>()[0];
-        CaptureObject flag = spawn.capObj;
-        player.transform.position = new Vector3(10, 1, 9);
-        Host.Frame();
+        GameObject player = Play.HeroWithFlag(out CaptureObject flag);
+        FlagSpawn spawn = flag.spawn;
         player.transform.position = new Vector3(-3, 1, 10);
         player.GetComponent<PlayerHealth>().TakeDamage(1000);
         RetrievalBot bot = Assert.Single(Play.All<RetrievalBot>());
@@ -208,11 +202,8 @@ public class JobTests
     public void Job11_TossThrowsTheHeldFlagAndCaptureScoresIt()
     {
         GameMasterObject gm = Play.Run();
-        GameObject player = Play.Hero();
+        GameObject player = Play.HeroWithFlag(out CaptureObject flag);
         HandleFlags hands = player.GetComponent<HandleFlags>();
-        CaptureObject flag = Play.All<FlagSpawn>()[0].capObj;
-        player.transform.position = new Vector3(10, 1, 9);
-        Host.Frame();
         player.transform.position = new Vector3(-3, 1, 10);
         Host.Frame();
         Vector3 aim = hands.pa.attackSpawnPoint.forward;
@@ -259,10 +250,7 @@ public class JobTests
     public void Job13_HitsLowerHealthAndDeathDropsTheFlag()
     {
         Play.Run();
-        GameObject player = Play.Hero();
-        CaptureObject flag = Play.All<FlagSpawn>()[0].capObj;
-        player.transform.position = new Vector3(10, 1, 9);
-        Host.Frame();
+        GameObject player = Play.HeroWithFlag(out CaptureObject flag);
         PlayerHealth health = player.GetComponent<PlayerHealth>();
         health.TakeDamage(100);
         Assert.Equal(500f, health.currentHealth);

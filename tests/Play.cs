@@ -31,6 +31,16 @@ public static class Play
         return GameMasterObject.playerUse;
     }
 
+    // Spawns a hero and walks it into the first flag spawn's flag, which it then carries.
+    public static GameObject HeroWithFlag(out CaptureObject flag)
+    {
+        GameObject player = Hero();
+        flag = All<FlagSpawn>()[0].capObj;
+        player.transform.position = new Vector3(10, 1, 9);
+        Host.Frame();
+        return player;
+    }
+
     public static T[] All<T>() where T : Object => Object.FindObjectsOfType<T>();
 
     public static GameObject Named(string name) => All<Transform>().First(t => t.name == name).gameObject;

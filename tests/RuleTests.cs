@@ -33,10 +33,7 @@ public class RuleTests
     public void NoPickupWithinASecondOfADrop()
     {
         Play.Run();
-        GameObject player = Play.Hero();
-        CaptureObject flag = Play.All<FlagSpawn>()[0].capObj;
-        player.transform.position = new Vector3(10, 1, 9);
-        Host.Frame();
+        GameObject player = Play.HeroWithFlag(out CaptureObject flag);
         player.GetComponent<HandleFlags>().TossFlag(0);
         foreach (bool held in new[] { false, true })
         {
