@@ -35,7 +35,7 @@ public class Alarmed : MonoBehaviour {
                 hit.collider.tag == "Player" || Vector3.Distance(alarmLocation,transform.position) < 2)
         {
 			this.GetComponent<EnemyBehaviorSuperClass>().enabled = true;
-			isAlarmed = false;
+			enabled = false;
         }
 	}
 }

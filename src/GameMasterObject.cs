@@ -202,12 +202,12 @@ public class GameMasterObject : MonoBehaviour
             startPos = camTrans.position;
             endPos = camPositions[0].position;
             dist = Vector3.Distance(startPos, endPos);
+            // The glide starts now, so with speed 13 and dist 26 the camera is halfway a second
+            // later.
+            startLerpTime = Time.time;
+            StartCoroutine(MoveCameraToPointCoro());
         }
         wallParents = FindObjectsOfType<CrumbleWallParent>();
-
-        // startLerpTime is still 0 here, so with speed 13 and dist 26 the camera is halfway once
-        // Time.time reaches 1.
-        StartCoroutine(MoveCameraToPointCoro());
 
         showTutorial();
     }

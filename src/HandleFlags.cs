@@ -31,8 +31,8 @@ public class HandleFlags : MonoBehaviour
             return;
         }
 		
-        // The Rigidbody is cached the first time a flag is set and not refreshed afterwards.
-        if(flag != null && flagBody == null)
+        // The Rigidbody is cached again whenever another flag is set.
+        if(flag != null && (flagBody == null || flagBody.gameObject != flag.gameObject))
         {
             flagBody = flag.gameObject.GetComponent<Rigidbody>() as Rigidbody;
         }

@@ -32,6 +32,7 @@ public class LaserField : MonoBehaviour {
         startPos = myTransform.position;
         endPos = targetTwo.position;
         dist = Vector3.Distance(startPos, endPos);
+        startLerpTime = Time.time;
 	}
 	
 	// Update is called once per frame

@@ -24,7 +24,7 @@ public class ScalePulse : MonoBehaviour
 
     private void ScaleIt()
     {
-        // A lerp factor of 1 returns the second argument, so the scale triples every physics step.
-        myTransform.localScale = Vector3.Lerp(initialScale, myTransform.localScale * 3, 1);
+        // The scale swings between its start and three times that, one way each second.
+        myTransform.localScale = Vector3.Lerp(initialScale, initialScale * 3, Mathf.PingPong(Time.time, 1));
     }
 }

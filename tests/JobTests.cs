@@ -206,14 +206,24 @@ public class JobTests
         HandleFlags hands = player.GetComponent<HandleFlags>();
         player.transform.position = new Vector3(-3, 1, 10);
         Host.Frame();
-        Vector3 aim = hands.pa.attackSpawnPoint.forward;
-        Vector3 from = flag.transform.position;
-        hands.TossFlag(10);
-        Host.Frames(5);
-        Vector3 flown = flag.transform.position - from;
-        Assert.True(flag.transform.parent == null);
-        Assert.True(Vector3.Dot(new Vector3(flown.x, 0, flown.z).normalized, new Vector3(aim.x, 0, aim.z).normalized) > 0.95f);
+        void TossFlies(CaptureObject held)
+        {
+            Vector3 aim = hands.pa.attackSpawnPoint.forward;
+            Vector3 from = held.transform.position;
+            hands.TossFlag(10);
+            Host.Frames(5);
+            Vector3 flown = held.transform.position - from;
+            flown.y = 0;
+            Assert.True(held.transform.parent == null);
+            Assert.True(flown.magnitude > 0.5f && Vector3.Dot(flown.normalized, new Vector3(aim.x, 0, aim.z).normalized) > 0.95f);
+        }
+        TossFlies(flag);
         Assert.Empty(Play.All<RetrievalBot>());
+        // A second flag picked up later is the one thrown.
+        flag = Play.All<FlagSpawn>().Select(s => s.capObj).Single(c => c != null);
+        player.transform.position = flag.transform.position - new Vector3(0, 0, 1);
+        Host.Frames(2);
+        TossFlies(flag);
 
         string said = Play.Output(() => hands.Capture());
         Host.Frame();
@@ -319,6 +329,9 @@ public class JobTests
         Assert.True(Vector3.Distance(enemy.transform.position, alarmBot.transform.position) < before - 0.5f);
         Host.Frames(300);
         Assert.True(enemy.enabled);
+        enemy.transform.position = new Vector3(70, 0.5f, 8);
+        Host.Frames(10);
+        Assert.False(enemy.enabled);
     }
 
     [Fact]
@@ -484,9 +497,14 @@ public class JobTests
             pulse = Scenes.Make("Pulse", Vector3.zero).AddComponent<ScalePulse>();
             sign = Scenes.Make("Sign", Vector3.zero).AddComponent<FrontFacingBillboard>();
         });
-        Host.Frames(2);
-        Assert.Equal(new Vector3(9, 9, 9), pulse.transform.localScale);
-        Host.Frames(48);
+        List<float> sizes = new List<float>();
+        for (int i = 0; i < 100; i++)
+        {
+            Host.Frame();
+            sizes.Add(pulse.transform.localScale.x);
+        }
+        Assert.InRange(sizes.Max(), 2.9f, 3f);
+        Assert.InRange(sizes.Last(), 1f, 1.2f);
         float t = Time.timeSinceLevelLoad;
         Assert.True(floaters[0].transform.position == new Vector3(50, 5 + Mathf.Sin(t), 0));
         Assert.True(floaters[1].transform.position == new Vector3(50 + Mathf.Cos(t), 5, 0));

@@ -162,6 +162,9 @@ namespace UnityEngine
         public static float Sin(float f) => (float)Math.Sin(f);
 
         public static float Cos(float f) => (float)Math.Cos(f);
+
+        // Runs from 0 up to length and back down, every 2 * length.
+        public static float PingPong(float t, float length) => length - Math.Abs(t - (float)Math.Floor(t / (2 * length)) * 2 * length - length);
     }
 
     public static class Random
