@@ -61,9 +61,10 @@ public static class Program
     private static void Click(string button)
     {
         GameMasterObject gm = GameMasterObject.Instance;
-        if (button == "start" && Object.FindObjectsOfType<SceneMan>().Length > 0)
+        SceneMan[] menus = Object.FindObjectsOfType<SceneMan>();
+        if (button == "start" && menus.Length > 0)
         {
-            Object.FindObjectsOfType<SceneMan>()[0].StartScene();
+            menus[0].StartScene();
         }
         else if (button != "start" && gm != null)
         {

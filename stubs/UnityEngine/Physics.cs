@@ -19,9 +19,10 @@ namespace UnityEngine
             {
                 for (Transform t = transform; t != null; t = t.parent)
                 {
-                    if (t.GetComponent<Rigidbody>() != null)
+                    Rigidbody body = t.GetComponent<Rigidbody>();
+                    if (body != null)
                     {
-                        return t.GetComponent<Rigidbody>();
+                        return body;
                     }
                 }
                 return null;
