@@ -25,7 +25,7 @@ public class BulletScript : MonoBehaviour
         switch (other.gameObject.tag)
         {
             case "Player":
-                HandlesPlayerSounds.Instance.PlaySpecificSound(1, 0.2f);
+                HandlesPlayerSounds.Instance.PlaySpecificSound((int)HandlesPlayerSounds.soundIndexes.TakeHit, 0.2f);
                 // Turning the trigger off stops later trigger entries, so this bullet damages a
                 // player at most once.
                 triggerDetection.enabled = false;

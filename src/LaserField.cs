@@ -77,7 +77,7 @@ public class LaserField : MonoBehaviour {
     private void OnTriggerEnter(Collider other){
         switch (other.gameObject.tag){
             case "Player":
-                HandlesPlayerSounds.Instance.PlaySpecificSound(6, 0.2f);
+                HandlesPlayerSounds.Instance.PlaySpecificSound((int)HandlesPlayerSounds.soundIndexes.Shock, 0.2f);
                 PlayerHealth _player = other.gameObject.GetComponent<PlayerHealth>();
                 if (_player != null){
                     _player.TakeDamage(damage);
@@ -101,7 +101,7 @@ public class LaserField : MonoBehaviour {
         if (Time.time >= nextAttack){
             switch(other.gameObject.tag){
                 case "Player":
-                    HandlesPlayerSounds.Instance.PlaySpecificSound(6, 0.2f);
+                    HandlesPlayerSounds.Instance.PlaySpecificSound((int)HandlesPlayerSounds.soundIndexes.Shock, 0.2f);
                     PlayerHealth _player = other.gameObject.GetComponent<PlayerHealth>();
                     if (_player != null){
                         _player.TakeDamage(damage);
