@@ -12,7 +12,6 @@ public class CrumbleWallParent : MonoBehaviour
 
     private void Awake()
     {
-        int kids = transform.childCount;
         // This also collects a Rigidbody on this object and on deeper descendants, not just direct
         // children.
         childrenPieces = transform.GetComponentsInChildren<Rigidbody>();

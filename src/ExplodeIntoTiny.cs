@@ -31,17 +31,17 @@ public class ExplodeIntoTiny : MonoBehaviour
         // With default values, this triggers once the player is within 10 units.
         if (Vector3.Distance(GameMasterObject.playerUse.transform.position, transform.position) < sightRange)
         {
-            GameObject go = Instantiate(prefab, transform.position + transform.forward * offset, transform.rotation); //Forward
-            go = Instantiate(prefab, transform.position - transform.forward * offset, transform.rotation); //Backward
-            go = Instantiate(prefab, transform.position + transform.right * offset, transform.rotation); //Right
-            go = Instantiate(prefab, transform.position - transform.right * offset, transform.rotation); //Left
+            Instantiate(prefab, transform.position + transform.forward * offset, transform.rotation); //Forward
+            Instantiate(prefab, transform.position - transform.forward * offset, transform.rotation); //Backward
+            Instantiate(prefab, transform.position + transform.right * offset, transform.rotation); //Right
+            Instantiate(prefab, transform.position - transform.right * offset, transform.rotation); //Left
 
             // The diagonal copies are offset on both axes. At offset 3 they sit about 4.24 units
             // from the centre.
-            go = Instantiate(prefab, transform.position + transform.forward * offset + transform.right * offset, transform.rotation);
-            go = Instantiate(prefab, transform.position + transform.forward * offset - transform.right * offset, transform.rotation);
-            go = Instantiate(prefab, transform.position - transform.forward * offset + transform.right * offset, transform.rotation);
-            go = Instantiate(prefab, transform.position - transform.forward * offset - transform.right * offset, transform.rotation);
+            Instantiate(prefab, transform.position + transform.forward * offset + transform.right * offset, transform.rotation);
+            Instantiate(prefab, transform.position + transform.forward * offset - transform.right * offset, transform.rotation);
+            Instantiate(prefab, transform.position - transform.forward * offset + transform.right * offset, transform.rotation);
+            Instantiate(prefab, transform.position - transform.forward * offset - transform.right * offset, transform.rotation);
 
             // Destroying itself right away makes the split happen only once.
             Destroy(gameObject);

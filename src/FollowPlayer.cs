@@ -112,9 +112,6 @@ public class FollowPlayer : EnemyBehaviorSuperClass {
 
     private void MoveToTarget()
     {
-        float distCovered = (Time.time - startLerpTime) * movementSpeed;
-        float journeyFraction = distCovered / dist;
-
         // A zero vector counts as no target, so a waypoint at world origin stops patrol movement.
         if (startPos != Vector3.zero && endPos != Vector3.zero)
         {

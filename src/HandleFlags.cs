@@ -34,7 +34,7 @@ public class HandleFlags : MonoBehaviour
         // The Rigidbody is cached again whenever another flag is set.
         if(flag != null && (flagBody == null || flagBody.gameObject != flag.gameObject))
         {
-            flagBody = flag.gameObject.GetComponent<Rigidbody>() as Rigidbody;
+            flagBody = flag.gameObject.GetComponent<Rigidbody>();
         }
 
     }

@@ -27,8 +27,7 @@ public class PlayerMotor : BaseMotor
 
     private Vector3 InputDirection()
     {
-         Vector3 moveDirection = Vector3.zero;
-         moveDirection = new Vector3(Input.GetAxisRaw("Horizontal"), 0, Input.GetAxisRaw("Vertical"));
+         Vector3 moveDirection = new Vector3(Input.GetAxisRaw("Horizontal"), 0, Input.GetAxisRaw("Vertical"));
 
         if (moveDirection.sqrMagnitude > 0)
         {
