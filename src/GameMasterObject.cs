@@ -93,7 +93,7 @@ public class GameMasterObject : MonoBehaviour
     private GameObject[] pauseObjects;
     public GameObject[] tutorialObjects;
 
-    GameObject[] temps = new GameObject[5];
+    GameObject[] tutorialPages = new GameObject[5];
 
     int tutorialPage = 1;
 
@@ -146,11 +146,11 @@ public class GameMasterObject : MonoBehaviour
 
         // Every slot starts as the first tutorial object, so a name missing below still leaves a
         // non-null entry for the T-key pages.
-        temps[0] = tutorialObjects[0];
-        temps[1] = tutorialObjects[0];
-        temps[2] = tutorialObjects[0];
-        temps[3] = tutorialObjects[0];
-        temps[4] = tutorialObjects[0];
+        tutorialPages[0] = tutorialObjects[0];
+        tutorialPages[1] = tutorialObjects[0];
+        tutorialPages[2] = tutorialObjects[0];
+        tutorialPages[3] = tutorialObjects[0];
+        tutorialPages[4] = tutorialObjects[0];
         print("Got this far");
         // Matches on exact GameObject names. Page 1 shows the image and story text and hides the
         // rest.
@@ -158,28 +158,28 @@ public class GameMasterObject : MonoBehaviour
         {
             if(tutorialObjects[i].name == "TutorialImage")
             {
-                temps[0] = tutorialObjects[i];
-                temps[0].SetActive(true);
+                tutorialPages[0] = tutorialObjects[i];
+                tutorialPages[0].SetActive(true);
             }
             else if (tutorialObjects[i].name == "StoryText")
             {
-                temps[1] = tutorialObjects[i];
-                temps[1].SetActive(true);
+                tutorialPages[1] = tutorialObjects[i];
+                tutorialPages[1].SetActive(true);
             }
             else if (tutorialObjects[i].name == "ControlText")
             {
-                temps[2] = tutorialObjects[i];
-                temps[2].SetActive(false);
+                tutorialPages[2] = tutorialObjects[i];
+                tutorialPages[2].SetActive(false);
             }
             else if (tutorialObjects[i].name == "ExplainText")
             {
-                temps[3] = tutorialObjects[i];
-                temps[3].SetActive(false);
+                tutorialPages[3] = tutorialObjects[i];
+                tutorialPages[3].SetActive(false);
             }
             else if (tutorialObjects[i].name == "EndingText")
             {
-                temps[4] = tutorialObjects[i];
-                temps[4].SetActive(false);
+                tutorialPages[4] = tutorialObjects[i];
+                tutorialPages[4].SetActive(false);
             }
         }
     }
@@ -236,20 +236,20 @@ public class GameMasterObject : MonoBehaviour
             switch (tutorialPage)
             {
                 case 1:
-                    temps[1].SetActive(false);
-                    temps[2].SetActive(true);
+                    tutorialPages[1].SetActive(false);
+                    tutorialPages[2].SetActive(true);
                     break;
                 case 2:
-                    temps[2].SetActive(false);
-                    temps[3].SetActive(true);
+                    tutorialPages[2].SetActive(false);
+                    tutorialPages[3].SetActive(true);
                     break;
                 case 3:
-                    temps[3].SetActive(false);
-                    temps[4].SetActive(true);
+                    tutorialPages[3].SetActive(false);
+                    tutorialPages[4].SetActive(true);
                     break;
                 case 4:
-                    temps[4].SetActive(false);
-                    temps[0].SetActive(false);
+                    tutorialPages[4].SetActive(false);
+                    tutorialPages[0].SetActive(false);
                     break;
                 default:
                     return;

@@ -41,10 +41,10 @@ public class LaserField : MonoBehaviour {
 	}
 
     private void MoveToTarget(){
-        float timePast = (Time.time - startLerpTime) * movementSpeed;
+        float distCovered = (Time.time - startLerpTime) * movementSpeed;
         // Fraction of the current leg covered. For example, speed 1 and distance 4 give 0.5 after
         // 2 seconds. Vector3.Lerp clamps it to 0..1, so the beam holds at the end point.
-        float fracJourney = timePast / dist;
+        float fracJourney = distCovered / dist;
 
         if (startPos != Vector3.zero && endPos != Vector3.zero){
             // Equal end points would make dist zero and the fraction undefined.

@@ -52,12 +52,12 @@ public class PlayerMotor : BaseMotor
 
 
             // create plane to determine target
-            Plane player = new Plane(Vector3.up, Vector3.zero);
+            Plane ground = new Plane(Vector3.up, Vector3.zero);
 
             float rayDistance; // distance from camera to hit point
             // A ray parallel to or pointing away from the plane misses, leaving rotation unchanged
             // this frame.
-            if (player.Raycast(ray, out rayDistance))
+            if (ground.Raycast(ray, out rayDistance))
             {
                 // object in world?
                 Vector3 point = ray.GetPoint(rayDistance);
